@@ -121,7 +121,7 @@ public class AudioList : MonoBehaviour {
 		return null;
 	}
 	
-	public void PlayAudioClip(string audioName,float volume)
+	public void PlayAudioClip(string audioName,float volume = 1)
 	{	
 		
 		if (AlchemyPlayer.Instance.Sound && Audio!=null)

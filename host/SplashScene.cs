@@ -1,0 +1,7 @@
+// Placeholder, replaced by the scene's builder.
+public static class SplashScene
+{
+    public static void Build()
+    {
+    }
+}
