@@ -141,6 +141,11 @@ public class Runner
         Camera cam = Camera.main;
         if (cam == null || (cam.cullingMask & (1 << go.layer)) == 0)
             cam = NGUITools.FindCameraForLayer(go.layer);
+        if (cam == null)
+        {
+            Engine.Output.WriteLine("no camera draws " + words[index]);
+            return null;
+        }
         Collider collider = go.GetComponentInChildren<Collider>();
         Vector3 world = collider != null && collider.enabled ? collider.bounds.center : go.transform.position;
         Vector3 screen = cam.WorldToScreenPoint(world);

@@ -24,7 +24,7 @@ public class LerpAlpha : MonoBehaviour {
 		// two decimals.
 		if (AlchemyPlayer.Instance.IsFreez > 0 && a!=maxAlpha)
 		{
-			a = Mathf.Round(Mathf.Lerp(a,maxAlpha,Time.deltaTime) * 100)/100;
+			a = Mathf.Round(Mathf.Lerp(a,maxAlpha,Time.deltaTime) * 100 + 0.5f)/100;
 		    sprite.alpha = a;
 			Debug.Log(a);
 			

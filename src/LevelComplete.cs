@@ -203,6 +203,7 @@ public class LevelComplete : MonoBehaviour {
         GameAnalistic.SendEvent("Level", Application.loadedLevelName, "Level complete", "Close level");
         AudioList.Instance.PlayAudioClip("ButtonClick");
         AlchemyPlayer.Instance.StopAction = true;
+        AlchemyPlayer.Instance.IsFreez = 0;
         MainGame.Instance.LoadEarth();
 		gameObject.SetActive(false);
 	}
@@ -213,6 +214,7 @@ public class LevelComplete : MonoBehaviour {
         AudioList.Instance.PlayAudioClip("ButtonClick");
         AlchemyPlayer.Instance.ResetLevel(AlchemyPlayer.Instance.levelName);
         AlchemyPlayer.Instance.StopAction = true;
+        AlchemyPlayer.Instance.IsFreez = 0;
         MainGame.Instance.LoadGame(AlchemyPlayer.Instance.levelName);
         gameObject.SetActive(false);
     }

@@ -330,7 +330,7 @@ namespace UnityEngine
                 foreach (Object obj in list)
                     DestroyNow(obj);
             }
-            if (pendingLoad != null)
+            if (pendingLoad != null && !QuitRequested)
             {
                 string name = pendingLoad;
                 pendingLoad = null;

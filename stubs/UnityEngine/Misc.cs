@@ -208,8 +208,16 @@ namespace UnityEngine
 
     public static class GUI
     {
+        static string shown;
+        static int shownFrame;
+
+        // The start has no screen: a label is written out when it appears or its text changes.
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            if (text != shown || (Engine.frameCount != shownFrame && Engine.frameCount != shownFrame + 1))
+                Engine.Output.WriteLine("GUI: " + text);
+            shown = text;
+            shownFrame = Engine.frameCount;
         }
 
         public static float Slider(Rect position, float value, float size, float start, float end, GUIStyle slider, GUIStyle thumb, bool horiz, int id)
@@ -273,7 +281,10 @@ namespace UnityEngine
 
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient();
+        /// <summary>Our own setting: a proxy such as "http://127.0.0.1:8085" for the requests made from now on; null leaves the http_proxy environment (read once) in charge.</summary>
+        public static string Proxy;
+        static HttpClient client = new HttpClient();
+        static string clientProxy;
         volatile bool done;
         string failure;
         byte[] body = new byte[0];
@@ -285,14 +296,20 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             HttpContent content = form == null ? null : form.Build();
-            Task.Run(() => Fetch(url, content));
+            if (Proxy != clientProxy)
+            {
+                clientProxy = Proxy;
+                client = Proxy == null ? new HttpClient() : new HttpClient(new HttpClientHandler { Proxy = new System.Net.WebProxy(Proxy), UseProxy = true });
+            }
+            HttpClient http = client;
+            Task.Run(() => Fetch(http, url, content));
         }
 
-        async Task Fetch(string address, HttpContent content)
+        async Task Fetch(HttpClient http, string address, HttpContent content)
         {
             try
             {
-                HttpResponseMessage response = content == null ? await client.GetAsync(address) : await client.PostAsync(address, content);
+                HttpResponseMessage response = content == null ? await http.GetAsync(address) : await http.PostAsync(address, content);
                 body = await response.Content.ReadAsByteArrayAsync();
                 if (!response.IsSuccessStatusCode)
                     failure = "HTTP " + (int)response.StatusCode;
