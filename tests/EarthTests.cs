@@ -78,6 +78,11 @@ public class EarthTests
     [Fact]
     public void Start_AndroidOfflineSaysErrorAndQuits()
     {
+        // Offline: the downloads go through a loopback port that nothing listens on.
+        System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        closed.Start();
+        WWW.Proxy = "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
         using (Game g = new Game("Splash", "Android"))
         {
             for (int i = 0; i < 200 && !g.Runner.Quit; i++)
@@ -92,6 +97,7 @@ public class EarthTests
             Assert.False(File.Exists(Path.Combine(g.Data, "AlchemyPlayer.xml")));
             Assert.Empty(Engine.Errors);
         }
+        WWW.Proxy = null;
     }
 
     [Fact]

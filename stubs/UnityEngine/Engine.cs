@@ -99,6 +99,7 @@ namespace UnityEngine
             frameCount = 0;
             Time.time = 0;
             Time.deltaTime = 0;
+            Random.Restart();
             QuitRequested = false;
         }
 

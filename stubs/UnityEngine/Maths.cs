@@ -598,7 +598,13 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random generator = new System.Random();
+        static System.Random generator = new System.Random(0);
+
+        // Engine.Reset starts every run on the same sequence.
+        internal static void Restart()
+        {
+            generator = new System.Random(0);
+        }
 
         public static int Range(int min, int max)
         {
