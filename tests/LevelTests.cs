@@ -70,15 +70,21 @@ public class LevelTests
         }
     }
 
+    /// <summary>Makes every element of Nature that is hidden at start.</summary>
+    static void MakeAll(Game g)
+    {
+        Make(g, "water", "fire");
+        Make(g, "water", "terra");
+        Make(g, "terra", "fire");
+        Make(g, "air", "terra");
+    }
+
     [Fact]
     public void LevelComplete_TalliesOnceOpensNextLevelCloseAndReset()
     {
         using (Game g = Nature())
         {
-            Make(g, "water", "fire");
-            Make(g, "water", "terra");
-            Make(g, "terra", "fire");
-            Make(g, "air", "terra");
+            MakeAll(g);
             Assert.DoesNotContain("ScoreLabel", g.Screen());
             g.Do("wait 5");
             Assert.Contains("ScoreLabel: 0", g.Screen());
@@ -108,10 +114,7 @@ public class LevelTests
     {
         using (Game g = Nature())
         {
-            Make(g, "water", "fire");
-            Make(g, "water", "terra");
-            Make(g, "terra", "fire");
-            Make(g, "air", "terra");
+            MakeAll(g);
             g.Do("wait 11", "call LevelComplete CloseLevel", "wait 0.5");
             Assert.Equal("Earth", Application.loadedLevelName);
             Assert.Equal(0, AlchemyPlayer.Instance.IsFreez);
