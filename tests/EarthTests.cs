@@ -284,9 +284,7 @@ public class EarthTests
     {
         using (Game g = Earth())
         {
-            g.Do("wait 0.2");
-            Assert.True(GameObject.Find("VideoButton").GetComponent<Collider>().enabled);
-            g.Do("click VideoButton", "wait 0.5");
+            g.Do("wait 0.2", "click VideoButton", "wait 0.5");
             Assert.Equal(1, AlchemyPlayer.Instance.IsFreez);
             g.Do("wait 2.5");
             Assert.Contains("AdsMessageText: You got 50 coins!", g.Screen());

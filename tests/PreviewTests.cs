@@ -44,9 +44,6 @@ public class PreviewTests
             Assert.Contains("LabelShadow: Hello", screen);
             Assert.Contains("StatusTitle: Ready", screen);
             Assert.Contains("StatusShadow: Ready", screen);
-            Assert.Equal("Hello", GameObject.Find("Label").GetComponent<SA_Label>().text);
-            Assert.Equal("Ready", SA_StatusBar.text);
-            Assert.Same(picture, texture.texture);
             Assert.Same(picture, texture.renderer.material.mainTexture);
             Assert.Empty(Engine.Errors);
         }

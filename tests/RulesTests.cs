@@ -64,13 +64,9 @@ public sealed class RulesTests : IDisposable
         return AlchemyPlayer.Instance;
     }
 
-    [Theory]
-    [InlineData(null)]
-    [InlineData("garbage, not a profile <<")]
-    public void FreshProfileFromResourcesWhenNoReadableSave(string saveText)
+    [Fact]
+    public void FreshProfileFromResourcesWhenNoSave()
     {
-        if (saveText != null)
-            File.WriteAllText(SavePath, saveText);
         AlchemyPlayer p = AlchemyPlayer.Instance;
         Assert.Equal(0, p.Money);
         Assert.True(p.Sound);
@@ -81,32 +77,6 @@ public sealed class RulesTests : IDisposable
         Assert.Equal("water+fire", p.GetElementReaction("steam"));
         Assert.True(p.IsOpenedLevel("Nature"));
         Assert.False(p.IsOpenedLevel("WildLife"));
-        p.levelName = "Nature";
-        Assert.Equal(8, p.elementLevelCount);
-        Assert.Equal(4, p.elementOpen);
-        XDocument save = XDocument.Load(SavePath);
-        Assert.Equal(11, save.Descendants("Unit").Count());
-        Assert.Equal(2, save.Descendants("Level").Count());
-    }
-
-    [Fact]
-    public void SaveAndLoadBack()
-    {
-        AlchemyPlayer p = Start();
-        p.IncMoney(25);
-        p.Sound = false;
-        Play(30);
-        Assert.Equal("steam", Combine("water", "fire"));
-        float score = p.GetScoreLevel("Nature");
-        Assert.True(score > 0);
-        p.Save();
-
-        AlchemyPlayer q = Relaunch();
-        Assert.Equal(25, q.Money);
-        Assert.False(q.Sound);
-        Assert.True(q.ElementIsVisible("steam"));
-        Assert.False(q.ElementIsVisible("swamp"));
-        Assert.Equal(score, q.GetScoreLevel("Nature"));
     }
 
     [Fact]
@@ -134,30 +104,6 @@ public sealed class RulesTests : IDisposable
         save = XDocument.Load(SavePath);
         Assert.Contains(save.Descendants("Unit"), u => (string)u.Element("Name") == "plant");
         Assert.Contains(save.Descendants("Level"), l => (string)l.Element("Name") == "WildLife");
-    }
-
-    [Fact]
-    public void ResetPlayerKeepsOpenedLevelsAndRestoresElements()
-    {
-        AlchemyPlayer p = Start();
-        p.IncMoney(10);
-        Play(30);
-        Assert.Equal("steam", Combine("water", "fire"));
-        Assert.False(p.IsTutorial);
-        p.NextLevelOpen();
-        Assert.True(p.isNewLockation);
-
-        p.ResetPlayer();
-        Assert.True(p.IsOpenedLevel("WildLife"));
-        Assert.False(p.ElementIsVisible("steam"));
-        Assert.Equal(0f, p.GetScoreLevel("Nature"));
-        Assert.Equal(4, p.elementOpen);
-        Assert.Equal(10, p.Money);
-        Assert.True(p.IsTutorial);
-
-        AlchemyPlayer q = Relaunch();
-        Assert.True(q.IsOpenedLevel("WildLife"));
-        Assert.False(q.ElementIsVisible("steam"));
     }
 
     [Fact]

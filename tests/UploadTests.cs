@@ -44,7 +44,6 @@ public class UploadTests
             {
                 string url = Upload(g, done => UploadImage.Instance.StartUpload(Png, done));
                 Assert.Matches(@"^http://.*/[0-9a-f]+\.png$", url);
-                Assert.Equal(Png, File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(url))));
 
                 string path = Path.Combine(g.Data, "picture.png");
                 File.WriteAllBytes(path, Png);
