@@ -34,6 +34,11 @@ public class Element : MonoBehaviour {
 
     public void SetActivePictogram(Vector3 position)
     {
+        // A pictogram already on the board is not counted again.
+        if (pictogram.gameObject.activeSelf)
+        {
+            return;
+        }
         pictogram.gameObject.SetActive(true);
         pictogram.NullPosition = position;
         pictogram.Show();

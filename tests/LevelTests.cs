@@ -42,11 +42,11 @@ public class LevelTests
         using (Game g = Nature())
         {
             float bar = Object.FindObjectOfType<UISlider>().value;
-            g.Do("tap water", "tap fire");
+            g.Do("tap water", "drag water 568 100", "tap water", "tap fire");
             Assert.Equal(2, Controller.selectCount);
             Assert.Contains("NameLabel(Clone): Fire", g.Screen());
 
-            g.Do("drag water fire", "wait 1.2");
+            g.Do("wait 1", "drag water fire", "wait 1.2");
             Near(Vector3.zero, Part("water", "Pictogram").position);
             g.Do("wait 1");
             Assert.Contains("NameLabel(Clone): Steam", g.Screen());
