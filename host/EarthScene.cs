@@ -14,21 +14,6 @@ public static class EarthScene
     static readonly string[] sprites = { "Background", "Button", "Window", "DayOn", "DayOff", "Message", "Freez", "Toggle", "Slide" };
     static UIAtlas atlas;
 
-    /// <summary>What NGUI's notify wiring does when a button is tapped: a toggle flips first, then the target gets the message.</summary>
-    public class Notify : MonoBehaviour
-    {
-        public GameObject target;
-        public string method;
-
-        void OnClick()
-        {
-            UIToggle toggle = GetComponent<UIToggle>();
-            if (toggle != null)
-                toggle.value = !toggle.value;
-            target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-        }
-    }
-
     public static void Build()
     {
         atlas = Art.Atlas(NormalAtlas, sprites);
@@ -88,7 +73,8 @@ public static class EarthScene
 
         GameObject daily = Window("DailyBonusWindow", panel, 50);
         Make.Add<DailyBonus>(daily, "EnableDay", Day("DayOn"), "DisableDay", Day("DayOff"), "DayObjWidth", 180f, "DayObjOffset", -540f);
-        Opener("DailyBonusPanel", buttons, 0, -240, daily);
+        // Not a button: AlchemyPlayer finds it by name and opens its window once a day.
+        Make.Add<SettingsClick>(Make.Obj("DailyBonusPanel", panel), "SettingsWindow", daily);
 
         GameObject settings = Window("SettingsWindow", panel, 50);
         GameObject about = Window("AboutWindow", panel, 60);

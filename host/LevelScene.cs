@@ -31,7 +31,7 @@ public static class LevelScene
         Services();
         GameObject board = Board(level, elements, ui, visual);
         GameObject startMessage, dialog;
-        Hud(level, ui, visual, out startMessage, out dialog);
+        Hud(level, board, ui, visual, out startMessage, out dialog);
         Complete(ui);
 
         Vector3 first = Place(elements, "water"), last = Place(elements, "terra");
@@ -142,7 +142,7 @@ public static class LevelScene
         return step;
     }
 
-    static void Hud(string level, UIAtlas ui, UIAtlas visual, out GameObject startMessage, out GameObject dialog)
+    static void Hud(string level, GameObject board, UIAtlas ui, UIAtlas visual, out GameObject startMessage, out GameObject dialog)
     {
         GameObject hud = Make.UIRoot("UIRoot", Make.UILayer);
         hud.transform.position = new Vector3(0, 10, 0);
@@ -200,8 +200,8 @@ public static class LevelScene
         dialog = Make.Obj("TutorialDialog", hud, 0, 0, -20);
         GameObject dialogWindow = Window("DialogWindow", dialog, ui);
         Make.Label("DialogText", dialogWindow, "", 0, 60, 53);
-        Make.Button("DialogOk", dialogWindow, -120, -120);
-        Make.Button("DialogCancel", dialogWindow, 120, -120);
+        Make.Add<Notify>(Make.Button("DialogOk", dialogWindow, -120, -120), "target", board, "method", "OnOk");
+        Make.Add<Notify>(Make.Button("DialogCancel", dialogWindow, 120, -120), "target", board, "method", "OnCancel");
         Make.Add<SettingsClick>(dialog, "SettingsWindow", dialogWindow);
     }
 
@@ -224,10 +224,12 @@ public static class LevelScene
         Make.Label("Plus", book, "+", 0, -60, 53);
         UILabel name = Make.Label("BookName", book, "", 0, 260, 53);
         UILabel description = Make.Label("BookDescription", book, "", 0, -200, 53);
-        Make.Button("PrevPage", book, -380, -290, 96, 96);
-        Make.Button("FirstPage", book, 0, -290, 96, 96);
-        Make.Button("NextPage", book, 380, -290, 96, 96);
-        Make.Button("CloseBook", book, 420, 260, 96, 96);
+        Make.Add<Notify>(Make.Button("PrevPage", book, -380, -290, 96, 96), "target", holder, "method", "PrevElement");
+        Make.Add<Notify>(Make.Button("FirstPage", book, 0, -290, 96, 96), "target", holder, "method", "First");
+        Make.Add<Notify>(Make.Button("NextPage", book, 380, -290, 96, 96), "target", holder, "method", "NextElemnt");
+        GameObject close = Make.Button("CloseBook", book, 420, 260, 96, 96);
+        Make.Add<Notify>(close, "target", holder, "method", "Close");
+        Make.Add<Notify>(close, "target", holder, "method", "OnClose");
         Make.Add<SettingsClick>(holder, "SettingsWindow", book);
         Make.Add<BookOfKnowledge>(holder, "Book", book, "ImageElemnt", image, "FirstElement", first, "SecondElement", second,
             "ElementName", name, "ElementDescription", description);
@@ -248,8 +250,10 @@ public static class LevelScene
         Make.Add<UILocalize>(caption.gameObject, "key", "score");
         GameObject close = Make.Button("CloseLevelButton", panel, 220, -260);
         Sprite("CloseLevelIcon", close, ui, "close", 0, 0, 61);
+        Make.Add<Notify>(close, "target", panel, "method", "CloseLevel");
         GameObject reset = Make.Button("ResetLevelButton", panel, -220, -260);
         Sprite("ResetLevelIcon", reset, ui, "back", 0, 0, 61);
+        Make.Add<Notify>(reset, "target", panel, "method", "ResetLevel");
         Make.Add<LevelComplete>(panel, "Error", Make.Label("ErrorLabel", panel, "", 0, 160, 61),
             "LongSeries", Make.Label("LongSeriesLabel", panel, "", 0, 80, 61),
             "FastSeries", Make.Label("FastSeriesLabel", panel, "", 0, 0, 61),

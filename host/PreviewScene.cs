@@ -21,7 +21,8 @@ public static class PreviewScene
         B.Add<SALoadedSceneOnClick>(Button("LoadSceneButton", -6, 3), "levelName", "Earth");
         B.Add<SAOpenUrlOnClick>(Button("OpenUrlButton", -6, 1), "url", "https://example.com/preview");
         B.Add<SASendMessageOnClick>(Button("SendMessageButton", -6, -1), "Reciver", receiver, "MethodName", "Disabled");
-        B.Add<SA_BackButton>(Clickable("BackButton", 6, -4, 2, 1));
+        // Far enough ahead that Earth's camera, once settled at the origin, still shows it.
+        B.Add<SA_BackButton>(Clickable("BackButton", 6, -4, 2, 1)).transform.position = new Vector3(6, -4, 20);
 
         GameObject label = B.Obj("Label", null, 0, 3);
         B.Add<SA_Label>(label);

@@ -83,7 +83,7 @@ public class Runner
                 Drag(words);
                 break;
             case "click":
-                Send(words.Length > 1 ? words[1] : string.Empty, "OnClick");
+                Send(words.Length > 1 ? words[1] : string.Empty, "OnClick", true);
                 break;
             case "call":
                 if (words.Length > 2)
@@ -152,7 +152,8 @@ public class Runner
         return new Vector3(screen.x, screen.y, 0);
     }
 
-    void Send(string name, string method)
+    /// <summary>A button takes NGUI's tap only through an enabled collider; a notify target needs none.</summary>
+    void Send(string name, string method, bool button = false)
     {
         GameObject go = GameObject.Find(name);
         if (go == null)
@@ -161,9 +162,9 @@ public class Runner
             return;
         }
         Collider collider = go.GetComponent<Collider>();
-        if (collider != null && !collider.enabled)
+        if (button && (collider == null || !collider.enabled))
         {
-            Engine.Output.WriteLine(name + " is disabled");
+            Engine.Output.WriteLine(name + (collider == null ? " is not a button" : " is disabled"));
             return;
         }
         go.SendMessage(method, SendMessageOptions.DontRequireReceiver);

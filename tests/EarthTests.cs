@@ -140,7 +140,8 @@ public class EarthTests
             string screen = g.Screen();
             Assert.Equal(panel ? 7 : 0, Count(screen, "DayCount"));
             Assert.Equal(panel ? streak : 0, UnityEngine.Object.FindObjectsOfType<UISprite>().Count(s => s.name == "DayOn(Clone)"));
-            Assert.Contains("Money: Money: " + coins, screen);
+            g.Do("tap 300 300", "wait 1", "click DailyBonusPanel", "wait 1");
+            Assert.Contains("Money: Money: " + coins, g.Screen());
             Assert.Matches("<Money>" + coins + "</Money>", g.SaveFile);
             Assert.Matches("<NumDay>" + streak + "</NumDay>", g.SaveFile);
             Assert.Empty(Engine.Errors);

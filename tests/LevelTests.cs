@@ -5,13 +5,16 @@ using Xunit;
 
 public class LevelTests
 {
-    /// <summary>A profile past the tutorial (another level turns it off), on Nature with its start message tapped away.</summary>
-    static Game Nature()
+    /// <summary>A profile past the tutorial (another level turns it off), on Nature with its start message tapped away;
+    /// from Earth, through the clouds, or started on Nature.</summary>
+    static Game Nature(bool fromEarth = false)
     {
         string data;
         using (Game first = new Game("WildLife"))
             data = first.Data;
-        Game g = new Game("Nature", null, data);
+        Game g = new Game(fromEarth ? "Earth" : "Nature", null, data);
+        if (fromEarth)
+            g.Do("wait 1.5", "tap Nature", "wait 1.3");
         g.Do("wait 1.2", "tap 50 50", "wait 0.4");
         return g;
     }
@@ -98,7 +101,7 @@ public class LevelTests
             Assert.Contains("<isCalculate>true</isCalculate>", g.SaveFile);
             Assert.True(GameObject.Find("CloseLevelButton"));
 
-            g.Do("call LevelComplete ResetLevel", "wait 0.5");
+            g.Do("click ResetLevelButton", "wait 0.5");
             Assert.Equal("Nature", Application.loadedLevelName);
             Assert.False(Part("steam", "Visual").gameObject.activeSelf);
             Assert.Contains("StartText", g.Screen());
@@ -112,13 +115,13 @@ public class LevelTests
     [Fact]
     public void LevelComplete_CloseReturnsToEarth()
     {
-        using (Game g = Nature())
+        using (Game g = Nature(true))
         {
             MakeAll(g);
-            g.Do("wait 11", "call LevelComplete CloseLevel", "wait 0.5");
+            g.Do("wait 11", "click CloseLevelButton", "wait 2");
             Assert.Equal("Earth", Application.loadedLevelName);
             Assert.Equal(0, AlchemyPlayer.Instance.IsFreez);
-            Assert.True(AlchemyPlayer.Instance.isNewLockation || g.Screen().Contains("A new location is open!"));
+            Assert.Contains("MessageText: A new location is open!", g.Screen());
             Assert.Empty(Engine.Errors);
         }
     }
@@ -160,21 +163,23 @@ public class LevelTests
             Assert.Equal("fire", GameObject.Find("SecondIngredient").GetComponent<UISprite>().spriteName);
             Assert.True(AlchemyPlayer.Instance.IsFreez > 0);
 
-            g.Do("call BookOfKnowledge NextElemnt");
+            g.Do("click NextPage");
             Assert.Contains("BookName: Water", g.Screen());
             Assert.Equal("", GameObject.Find("FirstIngredient").GetComponent<UISprite>().spriteName);
-            g.Do("call BookOfKnowledge PrevElement");
+            g.Do("click PrevPage");
             Assert.Contains("BookName: Steam", g.Screen());
             g.Do("drag 900 300 200 300");
             Assert.Contains("BookName: Air", g.Screen());
             g.Do("drag 200 300 900 300");
             Assert.Contains("BookName: Steam", g.Screen());
-            g.Do("call BookOfKnowledge First");
+            g.Do("click FirstPage");
             Assert.Contains("BookName: Water", g.Screen());
 
-            g.Do("call BookOfKnowledge OnClose", "call BookOfKnowledge Close", "wait 0.4");
+            g.Do("click CloseBook", "wait 0.4");
             Assert.DoesNotContain("BookName", g.Screen());
             Assert.Equal(0, AlchemyPlayer.Instance.IsFreez);
+            g.Do("tap water");
+            Assert.Equal(1, Controller.selectCount);
             g.Do("click FirstElementButton", "wait 0.3");
             Assert.Contains("BookName: Water", g.Screen());
             Assert.Empty(Engine.Errors);
