@@ -11,7 +11,7 @@ public static class ImageHost
     public static IDisposable Start(int port, string folder)
     {
         Directory.CreateDirectory(folder);
-        // The proxied request keeps Host: imgur.com, which only a wildcard prefix accepts; it binds all interfaces.
+        // The proxied request keeps the fixed URL's host name, which only a wildcard prefix accepts; it binds all interfaces.
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://*:" + port + "/");
         listener.Start();
