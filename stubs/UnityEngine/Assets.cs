@@ -73,12 +73,8 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7
+        ARGB32 = 5
     }
 
     public class Texture : Object
@@ -96,11 +92,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format
-        {
-            get; private set;
-        }
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
         }
@@ -109,7 +100,6 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.format = format;
         }
 
         public bool LoadImage(byte[] data)
@@ -137,22 +127,9 @@ namespace UnityEngine
     {
         readonly byte[] content;
 
-        public TextAsset() : this(new byte[0])
-        {
-        }
-
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
-        {
-        }
-
         public TextAsset(byte[] bytes)
         {
             content = bytes;
-        }
-
-        public byte[] bytes
-        {
-            get { return content; }
         }
 
         public string text
@@ -220,7 +197,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public AnimationClip clip;
         List<string> clipNames = new List<string>();
         List<AnimationClip> clips = new List<AnimationClip>();
         [NonSerialized] AnimationClip current;
@@ -236,11 +212,6 @@ namespace UnityEngine
             }
             clipNames.Add(newName);
             clips.Add(clip);
-        }
-
-        public bool Play()
-        {
-            return Start(clip);
         }
 
         public bool Play(string animation)
@@ -280,12 +251,6 @@ namespace UnityEngine
             everPlayed = true;
             playing = true;
             startTime = Time.time;
-        }
-
-        public void Stop()
-        {
-            everPlayed = true;
-            playing = false;
         }
 
         public bool isPlaying

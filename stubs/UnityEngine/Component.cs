@@ -30,7 +30,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public Renderer renderer
@@ -48,19 +47,9 @@ namespace UnityEngine
             get { return owner.particleSystem; }
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T GetComponent<T>() where T : class
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return owner.GetComponentInChildren(type);
         }
 
         public T GetComponentInChildren<T>() where T : class
@@ -86,11 +75,6 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
         }
     }
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static List<GameObject> objects = new List<GameObject>();
         static List<Component> components = new List<Component>();
         static List<Component> pending = new List<Component>();
@@ -51,11 +51,6 @@ namespace UnityEngine
         {
             Object asset;
             return resources.TryGetValue(path, out asset) ? asset : null;
-        }
-
-        public static IEnumerable<string> SceneNames
-        {
-            get { return scenes.Keys; }
         }
 
         /// <summary>Marks a tree as a template outside the scene: no messages, not found, survives loads.</summary>
@@ -189,13 +184,13 @@ namespace UnityEngine
             if (!c.awoken)
             {
                 c.awoken = true;
-                Invoke(c, "Awake", null, false);
+                Invoke(c, "Awake");
             }
             Behaviour b = c as Behaviour;
             if (b != null && b.enabled && !b.onEnableCalled && !c.destroyed && c.gameObject.activeInHierarchy)
             {
                 b.onEnableCalled = true;
-                Invoke(c, "OnEnable", null, false);
+                Invoke(c, "OnEnable");
             }
         }
 
@@ -205,7 +200,7 @@ namespace UnityEngine
             if (b != null && b.onEnableCalled)
             {
                 b.onEnableCalled = false;
-                Invoke(c, "OnDisable", null, false);
+                Invoke(c, "OnDisable");
             }
         }
 
@@ -293,8 +288,6 @@ namespace UnityEngine
                 mb.StopAllCoroutines();
             if (c.gameObject.activeInHierarchy)
                 Deactivate(c);
-            if (c.awoken)
-                Invoke(c, "OnDestroy", null, false);
             c.destroyed = true;
             components.Remove(c);
         }
@@ -311,7 +304,7 @@ namespace UnityEngine
                 if (!c.started && IsLive(c))
                 {
                     c.started = true;
-                    object result = Call(c, "Start", null);
+                    object result = Call(c, "Start");
                     if (result is IEnumerator && c is MonoBehaviour)
                         ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
                 }
@@ -354,7 +347,7 @@ namespace UnityEngine
         {
             foreach (Component c in Running())
                 if (c.started && IsLive(c))
-                    Call(c, message, null);
+                    Call(c, message);
         }
 
         static void SendMouseEvents()
@@ -370,15 +363,12 @@ namespace UnityEngine
             if (down)
             {
                 pressedCollider = hitCollider;
-                if (hitCollider != null)
-                    hitCollider.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
                 return;
             }
             Collider pressed = pressedCollider;
             pressedCollider = null;
             if (pressed == null)
                 return;
-            pressed.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
             if (pressed == hitCollider)
                 pressed.gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
         }
@@ -456,14 +446,14 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name, public or not; true when the component had it.</summary>
-        internal static bool Invoke(Component c, string name, object value, bool withValue)
+        internal static bool Invoke(Component c, string name)
         {
-            MethodInfo m = withValue ? (Find(c.GetType(), name, 1) ?? Find(c.GetType(), name, 0)) : Find(c.GetType(), name, 0);
+            MethodInfo m = Find(c.GetType(), name);
             if (m == null)
                 return false;
             try
             {
-                object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { value } : null);
+                object result = m.Invoke(c, null);
                 if (result is IEnumerator && c is MonoBehaviour)
                     ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
             }
@@ -474,9 +464,9 @@ namespace UnityEngine
             return true;
         }
 
-        static object Call(Component c, string name, object value)
+        static object Call(Component c, string name)
         {
-            MethodInfo m = Find(c.GetType(), name, 0);
+            MethodInfo m = Find(c.GetType(), name);
             if (m == null)
                 return null;
             try
@@ -490,15 +480,15 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo Find(Type type, string name, int parameters)
+        static MethodInfo Find(Type type, string name)
         {
             MethodInfo found;
-            if (methods.TryGetValue((type, name, parameters), out found))
+            if (methods.TryGetValue((type, name), out found))
                 return found;
             for (Type t = type; t != null && t != typeof(Component) && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters && !m.IsGenericMethodDefinition);
-            methods[(type, name, parameters)] = found;
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethodDefinition);
+            methods[(type, name)] = found;
             return found;
         }
 

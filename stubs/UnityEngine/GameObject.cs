@@ -101,11 +101,6 @@ namespace UnityEngine
             return GetComponent(typeof(T)) as T;
         }
 
-        public T[] GetComponents<T>() where T : class
-        {
-            return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
-        }
-
         public Component GetComponentInChildren(Type type)
         {
             return GetComponentsInChildren(type, false).FirstOrDefault();
@@ -158,25 +153,15 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+            SendMessage(methodName, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
             bool received = false;
             foreach (Component c in components.ToList())
                 if (c is MonoBehaviour && !c.destroyed)
-                    received |= Engine.Invoke(c, methodName, value, true);
+                    received |= Engine.Invoke(c, methodName);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

@@ -8,11 +8,6 @@ namespace UnityEngine
             get { return Engine.mousePosition; }
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && Engine.mouseHeld;
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return button == 0 && Engine.mouseHeld && !Engine.mouseWasHeld;

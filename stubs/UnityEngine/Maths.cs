@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's maths types: Vector2, Vector3, Quaternion, Color, Mathf, Random, Rect, Ray, RaycastHit, Bounds.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector2
@@ -19,39 +17,9 @@ namespace UnityEngine
             get { return new Vector2(0, 0); }
         }
 
-        public static Vector2 one
-        {
-            get { return new Vector2(1, 1); }
-        }
-
-        public static Vector2 up
-        {
-            get { return new Vector2(0, 1); }
-        }
-
         public static Vector2 right
         {
             get { return new Vector2(1, 0); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)System.Math.Sqrt(x * x + y * y); }
-        }
-
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
         }
 
         public static Vector2 operator *(Vector2 a, float d)
@@ -59,49 +27,9 @@ namespace UnityEngine
             return new Vector2(a.x * d, a.y * d);
         }
 
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
         public static Vector2 operator /(Vector2 a, float d)
         {
             return new Vector2(a.x / d, a.y / d);
-        }
-
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude < 1e-5f;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b)
-        {
-            return !(a == b);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0);
-        }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 v && x == v.x && y == v.y;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2);
-        }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.F1(x) + ", " + Mathf.F1(y) + ")";
         }
     }
 
@@ -116,13 +44,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0;
         }
 
         public static Vector3 zero
@@ -258,11 +179,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-        }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.F1(x) + ", " + Mathf.F1(y) + ", " + Mathf.F1(z) + ")";
         }
     }
 
@@ -435,31 +351,6 @@ namespace UnityEngine
             Vector3 t = 2 * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return Dot(a, b) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-        }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.F1(x) + ", " + Mathf.F1(y) + ", " + Mathf.F1(z) + ", " + Mathf.F1(w) + ")";
-        }
     }
 
     public struct Color
@@ -535,11 +426,6 @@ namespace UnityEngine
             return value < min ? min : value > max ? max : value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            return value < min ? min : value > max ? max : value;
-        }
-
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
@@ -555,11 +441,6 @@ namespace UnityEngine
             return System.Math.Abs(f);
         }
 
-        public static int Abs(int value)
-        {
-            return System.Math.Abs(value);
-        }
-
         public static float Sqrt(float f)
         {
             return (float)System.Math.Sqrt(f);
@@ -570,29 +451,9 @@ namespace UnityEngine
             return (float)System.Math.Sin(f);
         }
 
-        public static float Cos(float f)
-        {
-            return (float)System.Math.Cos(f);
-        }
-
         public static float Exp(float power)
         {
             return (float)System.Math.Exp(power);
-        }
-
-        public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
-        internal static string F1(float f)
-        {
-            return f.ToString("F1", CultureInfo.InvariantCulture);
         }
     }
 
@@ -647,13 +508,11 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return rayOrigin; }
-            set { rayOrigin = value; }
         }
 
         public Vector3 direction
         {
             get { return rayDirection; }
-            set { rayDirection = value.normalized; }
         }
 
         public Vector3 GetPoint(float distance)
@@ -669,19 +528,9 @@ namespace UnityEngine
             get; internal set;
         }
 
-        public Vector3 point
-        {
-            get; set;
-        }
-
         public float distance
         {
             get; set;
-        }
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
         }
     }
 
@@ -699,7 +548,6 @@ namespace UnityEngine
         public Vector3 extents
         {
             get { return size * 0.5f; }
-            set { size = value * 2f; }
         }
 
         public Vector3 min

@@ -37,7 +37,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly Dictionary<string, int> values = new Dictionary<string, int>();
         static string loadedFrom;
 
         static string FilePath
@@ -56,26 +56,17 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(FilePath))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length != 3)
+                if (parts.Length != 3 || parts[0] != "i")
                     continue;
-                string key = Unescape(parts[1]);
-                if (parts[0] == "i")
-                    values[key] = int.Parse(parts[2]);
-                else
-                    values[key] = Unescape(parts[2]);
+                values[Unescape(parts[1])] = int.Parse(parts[2]);
             }
         }
 
         static void Write()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> pair in values)
-            {
-                if (pair.Value is int)
-                    sb.Append("i\t").Append(Escape(pair.Key)).Append('\t').Append((int)pair.Value).Append('\n');
-                else
-                    sb.Append("s\t").Append(Escape(pair.Key)).Append('\t').Append(Escape((string)pair.Value)).Append('\n');
-            }
+            foreach (KeyValuePair<string, int> pair in values)
+                sb.Append("i\t").Append(Escape(pair.Key)).Append('\t').Append(pair.Value).Append('\n');
             Directory.CreateDirectory(Engine.DataPath);
             File.WriteAllText(FilePath, sb.ToString());
         }
@@ -104,8 +95,8 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
         {
             Ensure();
-            object v;
-            return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+            int v;
+            return values.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static void SetInt(string key, int value)
@@ -114,47 +105,10 @@ namespace UnityEngine
             values[key] = value;
             Write();
         }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            Ensure();
-            object v;
-            return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Ensure();
-            values[key] = value;
-            Write();
-        }
-
-        public static bool HasKey(string key)
-        {
-            Ensure();
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Ensure();
-            values.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
-            Ensure();
-            Write();
-        }
     }
 
     public class AsyncOperation
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
     }
 
     public static class Resources
@@ -244,13 +198,7 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         readonly List<(string field, byte[] data, string fileName, string mime)> files = new List<(string, byte[], string, string)>();
-
-        public void AddField(string fieldName, string value)
-        {
-            fields.Add(new KeyValuePair<string, string>(fieldName, value));
-        }
 
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
@@ -259,15 +207,7 @@ namespace UnityEngine
 
         internal HttpContent Build()
         {
-            if (files.Count == 0)
-                return new FormUrlEncodedContent(fields);
             MultipartFormDataContent content = new MultipartFormDataContent();
-            foreach (KeyValuePair<string, string> f in fields)
-            {
-                StringContent part = new StringContent(f.Value);
-                part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + f.Key + "\"" };
-                content.Add(part);
-            }
             foreach (var f in files)
             {
                 ByteArrayContent part = new ByteArrayContent(f.data);
@@ -349,15 +289,7 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
         public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception innerException) : base(message, innerException)
         {
         }
     }
@@ -386,13 +318,8 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 }

@@ -57,11 +57,6 @@ namespace UnityEngine
             return name + " (" + GetType().Name + ")";
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Clone(original, null, null);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Engine.Clone(original, position, rotation);

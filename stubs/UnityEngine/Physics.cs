@@ -145,7 +145,7 @@ namespace UnityEngine
                 float d;
                 if (c.Raycast(ray, out d) && d <= maxDistance && (!found || d < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = c, distance = d };
                     found = true;
                 }
             }
