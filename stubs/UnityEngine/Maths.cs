@@ -514,11 +514,6 @@ namespace UnityEngine
         {
             get { return rayDirection; }
         }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return rayOrigin + rayDirection * distance;
-        }
     }
 
     public struct RaycastHit
