@@ -22,8 +22,9 @@ public static class ImageHost
             }
             MemoryStream data = new MemoryStream();
             await file.CopyToAsync(data);
-            string hash = Convert.ToHexString(SHA1.HashData(data.ToArray())).ToLowerInvariant().Substring(0, 7);
-            await File.WriteAllBytesAsync(Path.Combine(folder, hash + ".png"), data.ToArray());
+            byte[] bytes = data.ToArray();
+            string hash = Convert.ToHexString(SHA1.HashData(bytes)).ToLowerInvariant().Substring(0, 7);
+            await File.WriteAllBytesAsync(Path.Combine(folder, hash + ".png"), bytes);
             return Results.Json(new { data = new { hash }, success = true, status = 200 });
         });
         app.Start();
