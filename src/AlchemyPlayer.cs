@@ -321,9 +321,8 @@ public class AlchemyPlayer : MonoBehaviour
                 lastTime = DateTime.Now;
             }
 
-            // The elapsed time is measured from the previous frame that was counted. Frames
-            // skipped while paused or frozen still move the clock forward, because lastTime is
-            // only refreshed inside this branch.
+            // The elapsed time is measured from the previous frame that was counted. A paused or
+            // frozen frame clears lastTime, so the time spent that way is not counted.
             float time = (float)(DateTime.Now - lastTime).TotalMilliseconds / 1000;
 
             // A hint refills from 0 to 1 over _RelaxTimeReactionHint seconds. A count above 1,
@@ -341,6 +340,10 @@ public class AlchemyPlayer : MonoBehaviour
                 mPlayer.LevelArray[LevelIndex].PlayTime += time;
             }
             lastTime = DateTime.Now;
+        }
+        else
+        {
+            lastTime = DateTime.MinValue;
         }
     }
 
@@ -870,15 +873,9 @@ public class Player
         try
         {
             // Any failure to read the save, including a missing file, falls through to a fresh
-            // profile built from the bundled resources.
+            // profile built from the bundled resources. Nothing after the read is inside the try,
+            // so a read profile is never replaced.
             player = xmlManager.LoadToXML<Player>(Application.persistentDataPath + _SaveFile) as Player;
-            SlideShow ss = UnityEngine.Object.FindObjectOfType(typeof(SlideShow)) as SlideShow;
-            if (null != ss)
-            {
-                // The intro slide show is disabled for a returning player and played only when a
-                // fresh profile is built.
-                ss.Disabled();
-            }
         }
         catch
         {
@@ -891,6 +888,14 @@ public class Player
             {
                 ss.Play();
             }
+            return player;
+        }
+        SlideShow slides = UnityEngine.Object.FindObjectOfType(typeof(SlideShow)) as SlideShow;
+        if (null != slides)
+        {
+            // The intro slide show is disabled for a returning player and played only when a
+            // fresh profile is built.
+            slides.Disabled();
         }
         return player;
     }

@@ -172,12 +172,15 @@ public class AudioList : MonoBehaviour {
 				
 	}
 	 
+	Coroutine pitch;
+
 	public void PitchMainTheme(string ThemeName, float Volume)
 	{
-		StopCoroutine("PitchMainTheme");
+		if (pitch != null)
+			StopCoroutine(pitch);
 		int index = AudioNameList.FindIndex( a => a == ThemeName );
 		if (index>-1)
-		    StartCoroutine(PitchMainTheme(index,Volume));
+		    pitch = StartCoroutine(PitchMainTheme(index,Volume));
 	}
 	
 	/// <summary>

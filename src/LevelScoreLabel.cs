@@ -47,7 +47,7 @@ public class LevelScoreLabel : MonoBehaviour {
 		{
 			Ray ray = new Ray(obj.transform.position,(Camera.main.transform.position-obj.transform.position).normalized);
 			// Hides the label when anything on layer 12 lies between it and the camera.
-			if (!Physics.Raycast(ray,float.MaxValue,1 << 12))
+			if (!Physics.Raycast(ray,Vector3.Distance(Camera.main.transform.position,obj.transform.position),1 << 12))
 			{
 				if (!obj.activeSelf)
 					obj.SetActive(true);

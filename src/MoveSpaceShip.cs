@@ -23,8 +23,8 @@ public class MoveSpaceShip : MonoBehaviour {
 		float spinX = rotateX * Time.deltaTime;
 		float spinY = rotateY * Time.deltaTime;
 		// поворот объекта вокруг своей оси Y
-		target.Rotate(target.up, spinY, Space.Self);
+		target.Rotate(Vector3.up, spinY, Space.Self);
 		// поворот объекта вокруг своей оси X
-		target.Rotate(target.right, spinX, Space.Self);
+		target.Rotate(Vector3.right, spinX, Space.Self);
 	}// end Update
 }

@@ -177,10 +177,13 @@ public class Pictogram : MonoBehaviour {
 					Centr();
 					break;
 				}
-				// Runs only if the first collider found is not a partner; with no colliders the
-				// state stays CheckUnion and is checked again next frame.
-				controller.CreateParticleClick(transform.position);
-				status = pictogramStatus.Reset;
+				// Runs only when the last collider is reached with no partner found; with no
+				// colliders the state stays CheckUnion and is checked again next frame.
+				if (c == cld[cld.Length - 1])
+				{
+					controller.CreateParticleClick(transform.position);
+					status = pictogramStatus.Reset;
+				}
 			}
             break;
 

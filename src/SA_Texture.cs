@@ -16,7 +16,7 @@ public class SA_Texture : MonoBehaviour {
 
 	void Awake() {
 		// Gives this object its own material copy so texture changes stay local.
-		renderer.material = new Material(renderer.material);
+		renderer.material = new Material(renderer.sharedMaterial);
 	}
 
 	

@@ -60,8 +60,8 @@ public class SettingsClick : MonoBehaviour
 		if(null != effect)
 		{
 			effect.Play (ClipCloseName);// запуск анимации закрытия
-			StartCoroutine(WhileClose(effect));// выполнение отложения сокрытия окна в связи с продолжительностью анимации закрытия окна настроек
 		}
+		StartCoroutine(WhileClose(effect));// выполнение отложения сокрытия окна в связи с продолжительностью анимации закрытия окна настроек
 	}// end Close
 
 	// завержка перед входом в окно в связи с тем что может быть активным другое окно
@@ -130,8 +130,8 @@ public class SettingsClick : MonoBehaviour
 	// и в конце метод сокроет окно - список действий
 	IEnumerator WhileClose(Animation a)
 	{
-		// The lock is released and the window hidden only after the close animation finishes.
-		while(a.isPlaying)
+		// The lock is released and the window hidden only after the close animation, if any, finishes.
+		while(null != a && a.isPlaying)
 			yield return null;
 
 		if(isForwardFreez)

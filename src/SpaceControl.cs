@@ -144,9 +144,8 @@ public class SpaceControl : MonoBehaviour
                 transform.rotation = Quaternion.Lerp(startRotate, endRotate, t / timeRotate);
                 yield return null;
             }
-            // Every planet except the first shows "lockedPlanet" after the turn, whether or not it
-            // is open.
-            if(planetIndex!=0)MessageManager.Instance.ShowMessage("lockedPlanet", 1200, AlchemyPlayer.TextColor);
+            // A planet that is not open shows "lockedPlanet" after the turn.
+            if(!ActivePlanetIsOpen)MessageManager.Instance.ShowMessage("lockedPlanet", 1200, AlchemyPlayer.TextColor);
             #endregion                   
 
         }

@@ -23,8 +23,7 @@ public class StartMessageSettings : MonoBehaviour {
     }
 
     private IEnumerator ShowStartMesage( GameObject StartMessageObject ){
-        // Only shows on a level with a score of 0; otherwise isOpen stays true, because nothing
-        // here clears it on that path.
+        // Only shows on a level with a score of 0; isOpen is cleared on both paths.
         if(AlchemyPlayer.Instance.GetScoreLevel(Application.loadedLevelName) == 0){
             StartMessageObject.SetActive(true);
             StartMessage message = StartMessageObject.GetComponentInChildren<StartMessage>();
@@ -50,7 +49,7 @@ public class StartMessageSettings : MonoBehaviour {
                 yield return null;
             }
             olde.Close();
-            isOpen = false;
         }
+        isOpen = false;
     }
 }

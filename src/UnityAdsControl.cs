@@ -30,8 +30,8 @@ public class UnityAdsControl : MonoBehaviour
 
     public void UnityAdsCampaignsFetchFailed()
     {
-        // Offsets the increment from UnityAdsShow so a failed fetch earns no reward.
-        countShow--;
+        // Clears the count from UnityAdsShow so a failed fetch earns no reward.
+        countShow = 0;
         
         StartCoroutine_Auto(ShowMessages(Localization.Get("errorFreeMoney")));
         
@@ -52,11 +52,10 @@ public class UnityAdsControl : MonoBehaviour
 
         if(countShow > 0)
         {
-            // The grant is always 50, while the message shows countShow*50, so the two differ if
-            // more than one show happened before this hide.
+            // The grant is 50 however many shows came before this hide, and the message says so.
             AlchemyPlayer.Instance.IncMoney(50);
         
-            StartCoroutine_Auto(ShowMessages(string.Format(Localization.Get("incFreeMoney"), countShow*50)));
+            StartCoroutine_Auto(ShowMessages(string.Format(Localization.Get("incFreeMoney"), 50)));
         }
         
         countShow = 0;

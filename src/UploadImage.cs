@@ -92,7 +92,7 @@ public class UploadImage : MonoBehaviour
 
         bool success = false;
         string image = string.Empty;
-        // The loop stops at the first success token, so a hash appearing after it is never read.
+        // The loop stops at the success token once the hash is read; a hash after it is still read.
         foreach (var item in split)
         {
             if (item.StartsWith(" hash :"))
@@ -103,7 +103,8 @@ public class UploadImage : MonoBehaviour
             if (item.EndsWith("status :200") || item.EndsWith("upload_error :false"))
             {
                 success = true;
-                break;
+                if (image != string.Empty)
+                    break;
             }
         }
 

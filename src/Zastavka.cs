@@ -228,9 +228,9 @@ public class Zastavka : MonoBehaviour
                 projector.alpha = Mathf.Lerp(1, 0, t / time);
                 yield return null;
             }
+            AlchemyPlayer.Instance.IsFreez--;
         }
 
-        AlchemyPlayer.Instance.IsFreez--;
         isPlaying = false;
 
         // One more frame passes before the textures are hidden and the whole NGUI root holding the

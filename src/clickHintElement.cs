@@ -45,9 +45,10 @@ public class clickHintElement : MonoBehaviour {
                 elements.Clear();
                 ShowPictogram (element1, element2);
 
-                // Expects ShowPictogram to have found both elements; if either is missing,
-                // elements[1] is out of range.
-                Camera.main.GetComponentInChildren<ControllerGame_v2>().VirtualClickElement(elements[0],  elements[1]);
+                // The pair is combined only when ShowPictogram found two elements: a pair of the
+                // same element, or one missing from the scene, leaves the pictogram shown.
+                if (elements.Count > 1)
+                    Camera.main.GetComponentInChildren<ControllerGame_v2>().VirtualClickElement(elements[0],  elements[1]);
             }
             else
             {

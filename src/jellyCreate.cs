@@ -49,8 +49,10 @@ public class jellyCreate : MonoBehaviour {
     }
 
     float pos(float x){
-        // At x = 0 this gives 0/0; timer goes above 0 before the first call, so that value is
-        // never used.
+        // At x = 0, as when the timer restarts on a frame with no delta time, sin(x)/x is 0/0; its
+        // limit 1 gives a scale of 0.
+        if (x == 0f)
+            return 0f;
         return 1 - (Mathf.Exp(-x/tau))*(Mathf.Sin (x) / x);
     }
 }

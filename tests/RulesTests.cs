@@ -214,6 +214,20 @@ public sealed class RulesTests : IDisposable
     }
 
     [Fact]
+    public void TimeFrozenOrPausedIsNotCounted()
+    {
+        AlchemyPlayer p = Start();
+        float before = Play(30);
+        p.IsFreez = 1;
+        Play(300);
+        p.IsFreez = 0;
+        p.StopAction = true;
+        Play(300);
+        p.StopAction = false;
+        Assert.InRange(Play(30) - before, 0f, 0.1f);
+    }
+
+    [Fact]
     public void BookWalksVisibleElementsWithWrapAround()
     {
         AlchemyPlayer p = Start();

@@ -3,6 +3,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +51,30 @@ public class UploadTests
                 string path = Path.Combine(g.Data, "picture.png");
                 File.WriteAllBytes(path, Png);
                 Assert.Equal(url, Upload(g, done => UploadImage.Instance.StartUpload(path, done)));
+                Assert.Empty(Engine.Errors);
+            }
+        }
+        finally
+        {
+            WWW.Proxy = null;
+        }
+    }
+
+    [Fact]
+    public void UploadReadsAHashThatFollowsTheSuccessMarker()
+    {
+        int port = FreePort();
+        WWW.Proxy = "http://127.0.0.1:" + port;
+        WebApplication host = WebApplication.Create();
+        host.Urls.Add("http://127.0.0.1:" + port);
+        host.MapPost("/upload", () => Results.Text("{\"status\":200,\"success\":true,\"data\":{\"hash\":\"abc1234\"}}", "application/json"));
+        host.Start();
+        try
+        {
+            using (host)
+            using (Game g = new Game("Preview"))
+            {
+                Assert.EndsWith("/abc1234.png", Upload(g, done => UploadImage.Instance.StartUpload(Png, done)));
                 Assert.Empty(Engine.Errors);
             }
         }

@@ -94,6 +94,12 @@ namespace UnityEngine
                     Engine.Finish(co);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (coroutines.Contains(routine))
+                Engine.Finish(routine);
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
