@@ -76,8 +76,8 @@ public class BookOfKnowledge : MonoBehaviour
         sprite.atlas = atlas;
         sprite.spriteName = spriteName;
         sprite.MakePixelPerfect();
-        float WHCoeff = (float)sprite.width / (float)sprite.height;
-        float HWCoeff = (float)sprite.height / (float)sprite.width;
+        float WHCoeff = (float)sprite.width / sprite.height;
+        float HWCoeff = (float)sprite.height / sprite.width;
         
         sprite.height = 196;
         sprite.width = (int)(BookOfKnowledge._MAX_HEIGHT * WHCoeff);

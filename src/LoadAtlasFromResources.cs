@@ -24,11 +24,11 @@ public class LoadAtlasFromResources : MonoBehaviour {
 	    {
 	      if (null ==  instance)
 		  {
-		    instance = FindObjectOfType<LoadAtlasFromResources>() as LoadAtlasFromResources;
+		    instance = FindObjectOfType<LoadAtlasFromResources>();
 			if (null != instance)
 			    instance.UpdateAtlas();
 		  }
-		  return instance as LoadAtlasFromResources;
+		  return instance;
     	}
 	}
 	

@@ -69,7 +69,7 @@ public class OpenedConstruct : MonoBehaviour
 
 			// согласно найденной матрице вычисляем вертикальное направление из центра объекта через вектор гравитации в гологического объекта наприсованного на деформированном куске планеты
 			Vector3 up = 10 * (rotate * Vector3.down);
-			GameObject effect = Instantiate( ParticlesCreated , transform.position + up, rotate) as GameObject;// создаем объект эффекта
+			Instantiate( ParticlesCreated , transform.position + up, rotate);// создаем объект эффекта
 		}
 		
 		// The mesh is enabled half a second after the effect starts.

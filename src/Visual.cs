@@ -75,10 +75,10 @@ public class Visual : MonoBehaviour {
     
         // Searches children too, so it may return a component on a child rather than adding one to
         // this object.
-        Component comp = objects.GetComponentInChildren (typeof(T)) as Component;
+        Component comp = objects.GetComponentInChildren (typeof(T));
         if (null == comp) {
             objects.AddComponent (typeof(T));
-            comp = objects.GetComponentInChildren (typeof(T)) as Component;
+            comp = objects.GetComponentInChildren (typeof(T));
         }
     
         return comp;

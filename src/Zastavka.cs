@@ -92,7 +92,7 @@ public class Zastavka : MonoBehaviour
         string Picture=null;
         // A height/width ratio under 0.75 is wider than 4:3. For example, 640/1136 ≈ 0.56 picks
         // 1136x640, while 768/1024 = 0.75 picks 1024x768.
-        if ((float)Screen.height / (float)Screen.width < 0.75f)
+        if ((float)Screen.height / Screen.width < 0.75f)
         {
             Picture = Picture1136x640;
         }
@@ -139,7 +139,7 @@ public class Zastavka : MonoBehaviour
             Handheld.PlayFullScreenMovie("zastavka.mp4", Color.black, FullScreenMovieControlMode.Hidden);
 
 			// set splash
-            if ((float)Screen.height / (float)Screen.width < 0.75f)
+            if ((float)Screen.height / Screen.width < 0.75f)
             {
 
                 // 2730x1536 keeps roughly 16:9 (≈1.78) on wide screens.
