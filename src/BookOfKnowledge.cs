@@ -3,8 +3,8 @@ using System.Collections;
 
 public class BookOfKnowledge : MonoBehaviour
 {
-    private const float _MAX_HEIGHT = 196;
-    private const float _MAX_WIDTH = 256;
+    private const int _MAX_HEIGHT = 196;
+    private const int _MAX_WIDTH = 256;
 
     [SerializeField]
     private GameObject Book;
@@ -79,12 +79,12 @@ public class BookOfKnowledge : MonoBehaviour
         float WHCoeff = (float)sprite.width / sprite.height;
         float HWCoeff = (float)sprite.height / sprite.width;
         
-        sprite.height = 196;
+        sprite.height = BookOfKnowledge._MAX_HEIGHT;
         sprite.width = (int)(BookOfKnowledge._MAX_HEIGHT * WHCoeff);
         
         if (sprite.width > BookOfKnowledge._MAX_WIDTH)
         {
-            sprite.width = 256;
+            sprite.width = BookOfKnowledge._MAX_WIDTH;
             sprite.height = (int)(BookOfKnowledge._MAX_WIDTH * HWCoeff);
         }
     }

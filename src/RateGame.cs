@@ -31,8 +31,7 @@ public class RateGame : MonoBehaviour
 	public void RateOk()
 	{
 		AudioList.Instance.PlayAudioClip("ButtonClick", 1);
-		// Rate codes: 2 means rated, -1 means declined, 1 means asked later.
-		AlchemyPlayer.Instance.Rate = 2;
+		AlchemyPlayer.Instance.Rate = (int)AlchemyPlayer.GameRate.rate;
 		Close();
 		string url = "http://game-studio.example";
 		// Platforms other than Android and iOS open the studio page.
@@ -51,7 +50,7 @@ public class RateGame : MonoBehaviour
 	public void RateCancel()
 	{
 		AudioList.Instance.PlayAudioClip("ButtonClick", 1);
-		AlchemyPlayer.Instance.Rate = -1;
+		AlchemyPlayer.Instance.Rate = (int)AlchemyPlayer.GameRate.no;
 		Close ();
 	}// end RateCancel
 
@@ -59,7 +58,7 @@ public class RateGame : MonoBehaviour
 	public void RateWait()
 	{
 		AudioList.Instance.PlayAudioClip("ButtonClick", 1);
-		AlchemyPlayer.Instance.Rate = 1;
+		AlchemyPlayer.Instance.Rate = (int)AlchemyPlayer.GameRate.waitRate;
 		Close();
 	}// end RateWait
 }// end RateGame
