@@ -382,11 +382,11 @@ public class AlchemyPlayer : MonoBehaviour
         {
             // Only a pending rating request, stored as waitRate, is moved to show after a day
             // away; the other states are kept.
-            mPlayer.Rate = mPlayer.Rate == (int)GameRate.waitRate ? mPlayer.Rate = (int)GameRate.show : mPlayer.Rate;
+            mPlayer.Rate = mPlayer.Rate == (int)GameRate.waitRate ? (int)GameRate.show : mPlayer.Rate;
             Debug.Log("Show daily bonus panel");
-            // DateTime.MinValue.Day is 1, so this tests for fewer than two days: a return after
-            // exactly one full day extends the daily streak, and any longer gap resets it to 0.
-            if (ts.Days < 2 * DateTime.MinValue.Day)
+            // A return after exactly one full day extends the daily streak, and any longer gap
+            // resets it to 0.
+            if (ts.Days < 2)
                 mPlayer.NumDay++;
             else
                 mPlayer.NumDay = 0;
