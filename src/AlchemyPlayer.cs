@@ -576,10 +576,10 @@ public class AlchemyPlayer : MonoBehaviour
 
     public string GetElementNext(string ElementName)
     {
-        int num = -1;
+        int current = -1;
 
-        // The search wraps around. A name not found in the level leaves num at -1, and the scan
-        // then starts from the first element.
+        // The search wraps around. A name not found in the level leaves current at -1, and the
+        // scan then starts from the first element.
         if (LevelIndex != -1)
         {
             int cnt = mPlayer.LevelArray[LevelIndex].ElementSumm;
@@ -588,12 +588,12 @@ public class AlchemyPlayer : MonoBehaviour
             {
                 if (mPlayer.LevelArray[LevelIndex].ElementName[n] == ElementName)
                 {
-                    num = n;
+                    current = n;
                     break;
                 }
             }
 
-            for (int n = num + 1; n < cnt; n++)
+            for (int n = current + 1; n < cnt; n++)
             {
                 if (ElementIsVisible(mPlayer.LevelArray[LevelIndex].ElementName[n]))
                 {
@@ -601,7 +601,7 @@ public class AlchemyPlayer : MonoBehaviour
                 }
             }
 
-            for (int n = 0; n < num; n++)
+            for (int n = 0; n < current; n++)
             {
                 if (ElementIsVisible(mPlayer.LevelArray[LevelIndex].ElementName[n]))
                 {
@@ -615,10 +615,10 @@ public class AlchemyPlayer : MonoBehaviour
 
     public string GetElementPrev(string ElementName)
     {
-        int num = -1;
+        int current = -1;
 
-        // This searches backward with wraparound. A name not found leaves num at -1, so the first
-        // loop does nothing and the second scans the whole list from the end.
+        // This searches backward with wraparound. A name not found leaves current at -1, so the
+        // first loop does nothing and the second scans the whole list from the end.
         if (LevelIndex != -1)
         {
             int cnt = mPlayer.LevelArray[LevelIndex].ElementSumm;
@@ -627,12 +627,12 @@ public class AlchemyPlayer : MonoBehaviour
             {
                 if (mPlayer.LevelArray[LevelIndex].ElementName[n] == ElementName)
                 {
-                    num = n;
+                    current = n;
                     break;
                 }
             }
 
-            for (int n = num - 1; n > -1; n--)
+            for (int n = current - 1; n > -1; n--)
             {
                 if (ElementIsVisible(mPlayer.LevelArray[LevelIndex].ElementName[n]))
                 {
@@ -640,7 +640,7 @@ public class AlchemyPlayer : MonoBehaviour
                 }
             }
 
-            for (int n = cnt - 1; n > num; n--)
+            for (int n = cnt - 1; n > current; n--)
             {
                 if (ElementIsVisible(mPlayer.LevelArray[LevelIndex].ElementName[n]))
                 {
@@ -945,12 +945,12 @@ public class Player
                 // defaults. An element missing from the defaults becomes hidden.
                 foreach (string it in LevelArray[ln].ElementName)
                 {
-                    bool exit = false;
+                    bool visible = false;
                     foreach (var it2 in unitArray)
                     {
                         if (it2.Name == it)
                         {
-                            exit = it2.Visible;
+                            visible = it2.Visible;
                             break;
                         }
                     }
@@ -959,7 +959,7 @@ public class Player
                     {
                         if (it2.Name == it)
                         {
-                            it2.Visible = exit;
+                            it2.Visible = visible;
                             break;
                         }
                     }

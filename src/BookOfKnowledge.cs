@@ -106,8 +106,8 @@ public class BookOfKnowledge : MonoBehaviour
     public void First()
     {
         GameAnalistic.SendEvent("Level", Application.loadedLevelName, "Book", "First");
-        string ElementNext = AlchemyPlayer.Instance.GetFirstElement();
-        this.Show(ElementNext);
+        string ElementFirst = AlchemyPlayer.Instance.GetFirstElement();
+        this.Show(ElementFirst);
     }
 
     private void Show(string ElementNext)

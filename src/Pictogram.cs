@@ -277,9 +277,9 @@ public class Pictogram : MonoBehaviour {
         // Control points sit at the screen aspect width, mirrored by isUp, so the curve bulges to
         // one side.
         float x = isUp ? -(float)Screen.width / Screen.height : (float)Screen.width / Screen.height;
-        Vector3 vector1 = new Vector3(x, (pos.y>0f)?1f:-1f, pos.z);
-        Vector3 vector2 = new Vector3(x, (pos.y > 0f) ? -1f : 1f, pos.z);
-        bezier = new BezierCurves(pos, vector1, vector2, Vector3.zero);
+        Vector3 firstControl = new Vector3(x, (pos.y>0f)?1f:-1f, pos.z);
+        Vector3 secondControl = new Vector3(x, (pos.y > 0f) ? -1f : 1f, pos.z);
+        bezier = new BezierCurves(pos, firstControl, secondControl, Vector3.zero);
 
         AlchemyPlayer.Instance.StopAction = true;
         timer = 0;

@@ -57,9 +57,9 @@ public class ProgressBarController : MonoBehaviour {
 		float deltaS = sliderPos.x - transform.position.x;
 		// Lifetime is the distance to the thumb divided by particle speed, so the particle dies at
 		// the thumb when the bar updates.
-		float f = deltaS / obj.particleSystem.startSpeed;
-		obj.particleSystem.startLifetime = f;
-		fillingTime = f;
+		float lifetime = deltaS / obj.particleSystem.startSpeed;
+		obj.particleSystem.startLifetime = lifetime;
+		fillingTime = lifetime;
         timer = 0;
         filling = true;
     }

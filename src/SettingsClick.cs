@@ -116,13 +116,13 @@ public class SettingsClick : MonoBehaviour
 	{
 		UIWidget[] gui = settingsWindow.GetComponentsInChildren<UIWidget> (true);
 		// Returns the lowest depth minus one, or 0 with no widgets. Depths 5 and 7 give 4.
-		int max = int.MaxValue;
+		int min = int.MaxValue;
 		foreach(UIWidget wg in gui)
 		{
-			if(max > wg.depth)
-				max = wg.depth;
+			if(min > wg.depth)
+				min = wg.depth;
 		}
-		return max == int.MaxValue ? 0 : max - 1;
+		return min == int.MaxValue ? 0 : min - 1;
 	}// end GetMaxDepth
 
 	// циклическое проверка на работны ли компонента анимации в данный момент

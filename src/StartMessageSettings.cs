@@ -27,7 +27,7 @@ public class StartMessageSettings : MonoBehaviour {
         if(AlchemyPlayer.Instance.GetScoreLevel(Application.loadedLevelName) == 0){
             StartMessageObject.SetActive(true);
             StartMessage message = StartMessageObject.GetComponentInChildren<StartMessage>();
-            SettingsClick olde = message.GetComponentInChildren<SettingsClick>();
+            SettingsClick settingsClick = message.GetComponentInChildren<SettingsClick>();
             UISprite sprite = message.sprite;
             UILabel label = message.label;
             sprite.atlas = GetAtlasActiv.Instance.Visual;
@@ -35,7 +35,7 @@ public class StartMessageSettings : MonoBehaviour {
 			label.bitmapFont = FontManager.instance.GetActualFontAtlases();
 		    label.text = text;
             float timer = 0f;
-            olde.Open(false);
+            settingsClick.Open(false);
             yield return new WaitForSeconds(1f);
             sprite.atlas = GetAtlasActiv.Instance.Visual;
             // Waits for a press, then for the release, so a single tap closes the message only
@@ -48,7 +48,7 @@ public class StartMessageSettings : MonoBehaviour {
                 timer += Time.deltaTime;
                 yield return null;
             }
-            olde.Close();
+            settingsClick.Close();
         }
         isOpen = false;
     }
