@@ -7,7 +7,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start on Splash and Earth: the jobs run with typed commands.</summary>
+/// <summary>The start on Splash and Earth, driven by typed commands.</summary>
 public class EarthTests
 {
     /// <summary>Earth for a returning player seen today: no slide show, no daily bonus.</summary>
